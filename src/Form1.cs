@@ -133,8 +133,8 @@ namespace WindowsApplication3
 					}
 				}
 			}
-			// menuItem6 is enabled only after the New game dialog has been shown, so the message
-			// never appears at startup.
+			// menuItem6 is enabled only once a level has been loaded, so the message never
+			// appears at startup.
 			if((Status == false)&&(menuItem6.Enabled == true))
 			{
 				// Show mesage
@@ -371,9 +371,9 @@ namespace WindowsApplication3
 			}
 			sr.Close();
 
-			((ScrollableControl)(Form.ActiveForm)).AutoScrollMinSize = new Size(RazmerX*CellSize, RazmerY*CellSize);
-			((Control)Form.ActiveForm).Text = "Socoban - " + GameName;
-			((Control)Form.ActiveForm).Invalidate();
+			this.AutoScrollMinSize = new Size(RazmerX*CellSize, RazmerY*CellSize);
+			this.Text = "Socoban - " + GameName;
+			this.Invalidate();
 		}
 
 		private void menuItem3_Click(object sender, System.EventArgs e)
@@ -385,9 +385,11 @@ namespace WindowsApplication3
 				if(GameName=="")
 					MessageBox.Show("Level not selected!");
 				else
+				{
 					loadLevel();
+					menuItem6.Enabled = true;
+				}
 			}
-			menuItem6.Enabled = true;
 		}
 
 		private void button1_Click(object sender, System.EventArgs e)

@@ -87,6 +87,7 @@ namespace WindowsApplication3
 			// Load all level. Comment(level header) write end .
 			StreamReader sr = File.OpenText("Games.txt");
 			string s=null;
+			CB.Items.Clear();
 			while ((s=sr.ReadLine())!=null)
 			{
 				// A name line is any line ending in '.'. loadLevel uses the same test.
@@ -100,7 +101,7 @@ namespace WindowsApplication3
 		{
 			// Empty when nothing is selected. The caller then reports that no level was selected.
 			GameName = CB.Text;
-			Form.ActiveForm.DialogResult = DialogResult.OK;
+			this.DialogResult = DialogResult.OK;
 			// Copies all names in list order. getNext walks this copy to choose the following
 			// level.
 			GameList=new string[CB.Items.Count];
