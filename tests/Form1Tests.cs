@@ -50,7 +50,7 @@ namespace WindowsApplication3.Tests
 		}
 
 		// Game > New game, with the dialog handled by a timer while it is shown.
-		static NewGame NewGame(Form1 form, Action<NewGame> inDialog)
+		static void NewGame(Form1 form, Action<NewGame> inDialog)
 		{
 			NewGame dialog = (NewGame)Get(form, "myNewGame");
 			using(Timer timer = new Timer())
@@ -60,7 +60,6 @@ namespace WindowsApplication3.Tests
 				timer.Start();
 				Call(form, "menuItem3_Click", form, EventArgs.Empty);
 			}
-			return dialog;
 		}
 
 		static void Choose(NewGame dialog, string name)
