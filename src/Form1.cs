@@ -74,6 +74,7 @@ namespace WindowsApplication3
 		private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			// Paint game level
+			e.Graphics.TranslateTransform(this.AutoScrollPosition.X, this.AutoScrollPosition.Y);  // The board follows the scroll
 			if(Status)
 			{
 				if(Aims!=null)
@@ -133,6 +134,7 @@ namespace WindowsApplication3
 					}
 				}
 			}
+			e.Graphics.ResetTransform();  // The message stays in the window
 			// menuItem6 is enabled only once a level has been loaded, so the message never
 			// appears at startup.
 			if((Status == false)&&(menuItem6.Enabled == true))
@@ -140,8 +142,10 @@ namespace WindowsApplication3
 				// Show mesage
 				FontFamily font = new FontFamily("Verdana");
 				Font drawFont = new Font(font, 20, FontStyle.Bold);
-				// Roughly centred on the level. For RazmerX=20, x = 10*30-250 = 50.
-				e.Graphics.DrawString("Congretulations! You are win!\n    Click mouse to continue.", drawFont, Brushes.Yellow, (float)RazmerX/2*CellSize-250,(float) RazmerY/2*CellSize-50);
+				// Roughly centred on the level, never left of the window. For RazmerX=20, x = 10*30-250 = 50.
+				e.Graphics.DrawString("Congretulations! You are win!\n    Click mouse to continue.", drawFont, Brushes.Yellow, Math.Max(0, (float)RazmerX/2*CellSize-250),(float) RazmerY/2*CellSize-50);
+				drawFont.Dispose();
+				font.Dispose();
 			}
 		}
 
@@ -195,6 +199,7 @@ namespace WindowsApplication3
 					// Redraws the track's cell even when it cannot move, so the new facing image
 					// shows.
 					Rectangle dirtyRect = new Rectangle(TekX*CellSize, TekY*CellSize, CellSize, CellSize);
+					dirtyRect.Offset(this.AutoScrollPosition);
 					this.Invalidate(dirtyRect);
 	 
 					//left
@@ -205,6 +210,7 @@ namespace WindowsApplication3
 						mas[TekX-1,TekY]=1;
 						mas[TekX-2,TekY]=2;
 						Rectangle dirtyRect2 = new Rectangle((TekX-2)*CellSize, TekY*CellSize, CellSize, CellSize);
+						dirtyRect2.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect2);
 
 					}
@@ -220,6 +226,7 @@ namespace WindowsApplication3
 						// Two cells wide from the new position, covering both the old and the new
 						// track cell.
 						Rectangle dirtyRect3 = new Rectangle((TekX-1)*CellSize, TekY*CellSize, CellSize*2, CellSize);
+						dirtyRect3.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect3);			  
 						TekX-=1;
 
@@ -237,6 +244,7 @@ namespace WindowsApplication3
 						mas[TekX+1,TekY]=1;
 						mas[TekX+2,TekY]=2;
 						Rectangle dirtyRect2 = new Rectangle((TekX+2)*CellSize, TekY*CellSize, CellSize, CellSize);
+						dirtyRect2.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect2);
 						
 					}
@@ -245,6 +253,7 @@ namespace WindowsApplication3
 						mas[TekX,TekY]=1;
 						mas[TekX+1,TekY]=0;
 						Rectangle dirtyRect3 = new Rectangle(TekX*CellSize, TekY*CellSize, CellSize*2, CellSize);
+						dirtyRect3.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect3);				  
 						TekX+=1;
 						
@@ -262,6 +271,7 @@ namespace WindowsApplication3
 						mas[TekX,TekY-1]=1;
 						mas[TekX,TekY-2]=2;
 						Rectangle dirtyRect2 = new Rectangle(TekX*CellSize, (TekY-2)*CellSize, CellSize, CellSize);
+						dirtyRect2.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect2);
 
 					}
@@ -270,6 +280,7 @@ namespace WindowsApplication3
 						mas[TekX,TekY]=1;
 						mas[TekX,TekY-1]=0;
 						Rectangle dirtyRect3 = new Rectangle(TekX*CellSize, (TekY-1)*CellSize, CellSize, CellSize*2);
+						dirtyRect3.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect3);				  
 						TekY-=1;
 
@@ -287,6 +298,7 @@ namespace WindowsApplication3
 						mas[TekX,TekY+1]=1;
 						mas[TekX,TekY+2]=2;
 						Rectangle dirtyRect2 = new Rectangle(TekX*CellSize, (TekY+1)*CellSize, CellSize, CellSize*2);
+						dirtyRect2.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect2);
 						
 					}
@@ -295,6 +307,7 @@ namespace WindowsApplication3
 						mas[TekX,TekY]=1;
 						mas[TekX,TekY+1]=0;
 						Rectangle dirtyRect3 = new Rectangle(TekX*CellSize, TekY*CellSize, CellSize, CellSize*2);
+						dirtyRect3.Offset(this.AutoScrollPosition);
 						this.Invalidate(dirtyRect3);				  
 						TekY+=1;
 						
@@ -319,6 +332,7 @@ namespace WindowsApplication3
 			// them, up to the next name line.
 			while ((s=sr.ReadLine())!=null)
 			{
+				if(s.Length==0) continue;  // Skip empty lines
 				if(s[s.Length-1]=='.') ends = s;
 
 				if((s[0]=='[') && (ends==GameName))

@@ -90,6 +90,7 @@ namespace WindowsApplication3
 			CB.Items.Clear();
 			while ((s=sr.ReadLine())!=null)
 			{
+				if(s.Length==0) continue;  // Skip empty lines
 				// A name line is any line ending in '.'. loadLevel uses the same test.
 				if(s[s.Length-1]=='.')
 					CB.Items.Add(s);

@@ -159,6 +159,24 @@ namespace WindowsApplication3.Tests
 				Assert.Equal(2, (int)Get(form, "TekY"));
 				Assert.True(form.mas[2,2]==1 && form.mas[4,2]==2);
 				Assert.True(form.Status);
+
+				// In a window smaller than the level and scrolled, the track's new cell is redrawn
+				// and drawn where it shows.
+				form.ClientSize = new Size(90, 60);
+				form.AutoScrollPosition = new Point(60, 30);
+				Application.DoEvents();
+				Rectangle cell = new Rectangle(new Point(60, 60) + (Size)form.AutoScrollPosition, new Size(30, 30));
+				Assert.NotEqual(new Point(60, 60), cell.Location);
+				bool redrawn = false;
+				form.Invalidated += delegate(object sender, InvalidateEventArgs e) { if(e.InvalidRect.Contains(cell)) redrawn = true; };
+				Key(form, Keys.Left);
+				Assert.True(redrawn);
+				using(Bitmap bitmap = new Bitmap(90, 60))
+				{
+					using(Graphics g = Graphics.FromImage(bitmap))
+						Call(form, "Form1_Paint", form, new PaintEventArgs(g, new Rectangle(0, 0, 90, 60)));
+					Assert.Equal(Color.FromArgb(48, 208, 255).ToArgb(), bitmap.GetPixel(cell.X + 15, cell.Y + 15).ToArgb());
+				}
 			}
 		}
 
