@@ -326,16 +326,16 @@ namespace WindowsApplication3
 			StreamReader sr = File.OpenText("Games.txt");
 			string s=null;
 			int curY=0;
-			string ends="";
-			int endp=0;
-			// ends holds the last name line seen. A header and its rows belong to the name above
+			string levelName="";
+			int aimIndex=0;
+			// levelName holds the last name line seen. A header and its rows belong to the name above
 			// them, up to the next name line.
 			while ((s=sr.ReadLine())!=null)
 			{
 				if(s.Length==0) continue;  // Skip empty lines
-				if(s[s.Length-1]=='.') ends = s;
+				if(s[s.Length-1]=='.') levelName = s;
 
-				if((s[0]=='[') && (ends==GameName))
+				if((s[0]=='[') && (levelName==GameName))
 				{
 					// A header like [5*4*2] gives 5 columns, 4 rows and 2 aims. Two is added to
 					// each size for a border left at 0, so RazmerX=7 and RazmerY=6.
@@ -354,14 +354,14 @@ namespace WindowsApplication3
 					// array.
 					mas=new int[RazmerX,RazmerY];    // Level
 				}
-				if((ends==GameName)&&(s[0]!='[')&&(s[s.Length-1]!='.'))  // Load game and level
+				if((levelName==GameName)&&(s[0]!='[')&&(s[s.Length-1]!='.'))  // Load game and level
 				{
 					// Values are separated by spaces. Column i goes to x=i+1, just inside the
 					// border.
-					string[] header = s.Split(' ');
-					for(int i=0;i<=header.Length-1;i++)
+					string[] cells = s.Split(' ');
+					for(int i=0;i<=cells.Length-1;i++)
 					{
-						string b = header[i];
+						string b = cells[i];
 						if(Convert.ToInt32(b)==9)     // Start position track
 						{
 							// The start cell is stored as free. The track's cell becomes 0 only
@@ -373,9 +373,9 @@ namespace WindowsApplication3
 						else 
 							if(Convert.ToInt32(b)==3) // Aims
 						{
-							Aims[endp].X=i+1;
-							Aims[endp].Y=curY+1;
-							endp++;
+							Aims[aimIndex].X=i+1;
+							Aims[aimIndex].Y=curY+1;
+							aimIndex++;
 							mas[i+1,curY+1] = 1;
 						}
 						else mas[i+1,curY+1]=Convert.ToInt32(b);
