@@ -68,8 +68,7 @@ namespace WindowsApplication3
 		[STAThread]
 		static void Main() 
 		{
-			Form1 myForm = new Form1();
-			Application.Run(myForm);
+			Application.Run(new Form1());
 		}
 		private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
