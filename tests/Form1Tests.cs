@@ -75,12 +75,19 @@ namespace WindowsApplication3.Tests
 			return form;
 		}
 
+		// What Form1_Paint draws into a window-sized bitmap.
+		static Bitmap Paint(Form1 form)
+		{
+			Bitmap bitmap = new Bitmap(600, 450);
+			using(Graphics g = Graphics.FromImage(bitmap))
+				Call(form, "Form1_Paint", form, new PaintEventArgs(g, new Rectangle(0, 0, 600, 450)));
+			return bitmap;
+		}
+
 		static bool DrawsWinMessage(Form1 form)
 		{
-			using(Bitmap bitmap = new Bitmap(600, 450))
+			using(Bitmap bitmap = Paint(form))
 			{
-				using(Graphics g = Graphics.FromImage(bitmap))
-					Call(form, "Form1_Paint", form, new PaintEventArgs(g, new Rectangle(0, 0, 600, 450)));
 				for(int x=0;x<bitmap.Width;x++)
 					for(int y=0;y<bitmap.Height;y++)
 						if(bitmap.GetPixel(x, y).ToArgb()==Color.Yellow.ToArgb()) return true;
@@ -171,12 +178,8 @@ namespace WindowsApplication3.Tests
 				form.Invalidated += delegate(object sender, InvalidateEventArgs e) { if(e.InvalidRect.Contains(cell)) redrawn = true; };
 				Key(form, Keys.Left);
 				Assert.True(redrawn);
-				using(Bitmap bitmap = new Bitmap(90, 60))
-				{
-					using(Graphics g = Graphics.FromImage(bitmap))
-						Call(form, "Form1_Paint", form, new PaintEventArgs(g, new Rectangle(0, 0, 90, 60)));
+				using(Bitmap bitmap = Paint(form))
 					Assert.Equal(Color.FromArgb(48, 208, 255).ToArgb(), bitmap.GetPixel(cell.X + 15, cell.Y + 15).ToArgb());
-				}
 			}
 		}
 
